@@ -6,7 +6,7 @@ namespace Memory4Fun.Controls
     public partial class CardControl : UserControl
     {
         /// <summary>
-        /// Card control with only an empty grid as its layout.
+        /// A card: its back in the settings' card colour, and its face, chosen by category, while it is open.
         /// </summary>
         public CardControl()
         {

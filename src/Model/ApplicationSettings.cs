@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight;
 using Memory4Fun.Database;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Memory4Fun.Model;
 
 namespace Memory4Fun.Model

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using GalaSoft.MvvmLight;
@@ -8,7 +7,6 @@ using GalaSoft.MvvmLight.Threading;
 using Memory4Fun.ViewModel;
 using Memory4Fun.Database;
 using Memory4Fun.Model;
-using Microsoft.Phone.Net.NetworkInformation;
 using System.Windows.Threading;
 using Memory4Fun.Localization;
 

@@ -7,16 +7,12 @@ using System.Windows.Navigation;
 using Memory4Fun.ViewModel;
 using Memory4Fun.Controls;
 using Memory4Fun.Database;
-using Memory4Fun.IsolatedStorage;
 using Memory4Fun.Model;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using System.Windows.Media;
 using System.Windows.Input;
-using System.Windows.Controls.Primitives;
-using Memory4Fun.Resources;
 using System.Windows.Threading;
-using Microsoft.Phone.Info;
 using System.Windows.Media.Animation;
 using GalaSoft.MvvmLight.Messaging;
 using Memory4Fun.Utility;
@@ -53,6 +49,8 @@ namespace Memory4Fun.Pages {
 
 		protected override void OnNavigatedFrom(NavigationEventArgs e) {
 			base.OnNavigatedFrom(e);
+			// A page left behind must not deal the next game too.
+			Messenger.Default.Unregister(this);
 			ResetGame();
 		}
 
@@ -306,28 +304,28 @@ namespace Memory4Fun.Pages {
 		private MemoryIcon GetRandomIcon() {
 			// Marking the pick IsUsed keeps each face to one pair per game.
 			var contents = MainViewModel.Instance.Icons.Where(i => !i.IsUsed).ToList();
-			int r = Utils.Next(0, contents.Count - 1);
+			int r = Utils.Next(0, contents.Count);
 			contents[r].IsUsed = true;
 			return contents[r].Content as MemoryIcon;
 		}
 
 		private String GetRandomLetterOrNumber() {
 			var contents = MainViewModel.Instance.LettersNumbers.Where(i => !i.IsUsed).ToList();
-			int r = Utils.Next(0, contents.Count - 1);
+			int r = Utils.Next(0, contents.Count);
 			contents[r].IsUsed = true;
 			return contents[r].Content as String;
 		}
 
 		private String GetRandomColor() {
 			var contents = MainViewModel.Instance.Colors.Where(i => !i.IsUsed).ToList();
-			int r = Utils.Next(0, contents.Count - 1);
+			int r = Utils.Next(0, contents.Count);
 			contents[r].IsUsed = true;
 			return ((ColorInfo)contents[r].Content).ColorName;
 		}
 
 		private CardControl GetRandomCard() {
 			var contents = _gameCards.Where(i => !(i.DataContext as CardVM).IsUsed).ToList();
-			int index = Utils.Next(0, contents.Count - 1);
+			int index = Utils.Next(0, contents.Count);
 			CardVM cardVM = contents[index].DataContext as CardVM;
 
 			cardVM.IsUsed = true;

@@ -4,7 +4,6 @@ using Microsoft.Phone.Controls;
 using Memory4Fun.Controls;
 using Memory4Fun.ViewModel;
 using Microsoft.Phone.Shell;
-using System.Windows.Ink;
 
 namespace Memory4Fun.Pages {
 	public partial class SettingsPage: PageBase {

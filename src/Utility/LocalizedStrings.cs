@@ -1,7 +1,6 @@
 using Memory4Fun.Localization;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
 namespace Memory4Fun.Utility

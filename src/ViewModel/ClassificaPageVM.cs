@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using Memory4Fun.Database;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Media;
-using Memory4Fun.MessageBox;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.ComponentModel;

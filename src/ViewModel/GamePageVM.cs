@@ -202,6 +202,25 @@ namespace Memory4Fun.ViewModel
             }
         }
 
+        private RelayCommand _newGameCommand;
+
+        /// <summary>
+        /// Gets the NewGameCommand: records the finished game, then asks the page for a new one.
+        /// </summary>
+        public RelayCommand NewGameCommand
+        {
+            get
+            {
+                return _newGameCommand
+                    ?? (_newGameCommand = new RelayCommand(
+                                          () =>
+                                          {
+                                              InsertMatch();
+                                              GalaSoft.MvvmLight.Messaging.Messenger.Default.Send<GamePageVM>(this, "StartWithNewGameEvent");
+                                          }));
+            }
+        }
+
         /// <summary>
         /// CurrentGame must be set before this is called. A fresh context inserts it, so each call
         /// adds a new row.

@@ -16,7 +16,7 @@ namespace Memory4Fun.ViewModel
         public MainPageVM()
         {
             RemoveBackEntries = true;
-            _dataService = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<IDataService>();
+            _dataService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IDataService>();
             using (Memory4FunContext context = new Memory4FunContext(Memory4FunContext.ConnectionString))
             {
                 context.Languages.ToList().ForEach(l => MainViewModel.SettingsPageVM.Languages.Add(l));
@@ -54,6 +54,8 @@ namespace Memory4Fun.ViewModel
             }
 
             AllColorsHelper.Instance.PredefinedColors.ForEach(c => MainViewModel.Colors.Add(new MemoryContentInfo(c)));
+
+            ShowTrialVersion = TrialHelper.Instance.IsTrial();
         }
 
         private bool _showTrialVersion;

@@ -5,12 +5,10 @@ using System.Windows.Threading;
 using System.Collections.Generic;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using System.Windows.Resources;
 using System.Windows.Controls;
-using Microsoft.Phone.Net.NetworkInformation;
 using Memory4Fun.ViewModel;
 using Memory4Fun.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Telerik.Windows.Controls;
 
 namespace Memory4Fun.ViewModel
