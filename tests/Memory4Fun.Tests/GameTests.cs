@@ -104,10 +104,7 @@ namespace Memory4Fun.Tests
             phone.Tap(phone.Elements.OfType<Button>().Single(b => (string)b.Content == "Menù Principiale"));
 
             Assert.IsType<MainPage>(phone.Elements[0]);
-            var saved = phone.Run(() =>
-            {
-                using (var db = new Memory4FunContext(Memory4FunContext.ConnectionString)) return db.Games.Single();
-            });
+            var saved = phone.Games().Single();
             Assert.Equal(new object[] { "Anna", 1546, 1, 3, 7, 96 }, new object[] { saved.Player, saved.Score, saved.Level, saved.Category, saved.Attempts, saved.TimeRemaining });
             phone.Tile(1);
             Assert.Contains("Anna", phone.Texts());
@@ -130,10 +127,7 @@ namespace Memory4Fun.Tests
             phone.Back();
 
             Assert.IsType<MainPage>(phone.Elements[0]);
-            Assert.Equal(98, phone.Run(() =>
-            {
-                using (var db = new Memory4FunContext(Memory4FunContext.ConnectionString)) return db.Games.Single().Score;
-            }));
+            Assert.Equal(98, phone.Games().Single().Score);
             phone.Back();
             Assert.False(phone.IsRunning);
         }
@@ -160,10 +154,7 @@ namespace Memory4Fun.Tests
             Assert.Empty(phone.Cards().Select(c => c.Card()).Intersect(before));
             phone.Wait(10.5);
             Assert.Equal(90, game.TimeRemaining);
-            Assert.Equal(3, phone.Run(() =>
-            {
-                using (var db = new Memory4FunContext(Memory4FunContext.ConnectionString)) return db.Games.Count();
-            }));
+            Assert.Equal(3, phone.Games().Count);
         }
     }
 }

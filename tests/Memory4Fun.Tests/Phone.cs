@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Memory4Fun.Controls;
+using Memory4Fun.Database;
 using Memory4Fun.ViewModel;
 using WindowsPhone;
 using Xunit;
@@ -19,6 +20,25 @@ namespace Memory4Fun.Tests
             phone ??= new Emulator();
             phone.Launch();
             return phone;
+        }
+
+        /// <summary>A setting's value as the database holds it.</summary>
+        public static string Stored(this Emulator phone, string key)
+        {
+            return phone.Run(() =>
+            {
+                using (var db = new Memory4FunContext(Memory4FunContext.ConnectionString))
+                    return db.Settings.Single(s => s.Key == key).Value;
+            });
+        }
+
+        public static List<Game> Games(this Emulator phone)
+        {
+            return phone.Run(() =>
+            {
+                using (var db = new Memory4FunContext(Memory4FunContext.ConnectionString))
+                    return db.Games.ToList();
+            });
         }
 
         public static T Find<T>(this Emulator phone, string name = null) where T : FrameworkElement

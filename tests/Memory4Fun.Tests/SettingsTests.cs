@@ -7,28 +7,19 @@ namespace Memory4Fun.Tests
 {
     public class SettingsTests
     {
-        static string Stored(WindowsPhone.Emulator phone, string key)
-        {
-            return phone.Run(() =>
-            {
-                using (var db = new Memory4FunContext(Memory4FunContext.ConnectionString))
-                    return db.Settings.Single(s => s.Key == key).Value;
-            });
-        }
-
         [Fact]
         public void ChoicesAreSavedAtOnceAndUsedByTheNextGameAndTheNextLaunch()
         {
             var phone = Phone.Launch();
             phone.Tile(2);
             phone.Type(phone.Find<TextBox>("txtPlayerName"), "Luca");
-            Assert.Equal("Luca", Stored(phone, "PlayerName"));
+            Assert.Equal("Luca", phone.Stored("PlayerName"));
             phone.Pick(phone.Find<ListBox>("lstCategories"), 1);
-            Assert.Equal("2", Stored(phone, "Category"));
+            Assert.Equal("2", phone.Stored("Category"));
             phone.Pick(phone.Find<ListBox>("lstLevels"), 2);
-            Assert.Equal("3", Stored(phone, "Level"));
+            Assert.Equal("3", phone.Stored("Level"));
             phone.Pick(phone.Find<ListBox>("lstColors"), 1);
-            Assert.Equal("2", Stored(phone, "BackgroundCard"));
+            Assert.Equal("2", phone.Stored("BackgroundCard"));
             Assert.Empty(phone.Messages);
             phone.Back();
 
@@ -52,7 +43,7 @@ namespace Memory4Fun.Tests
             var phone = Phone.Launch();
             phone.Choose("lstLanguages", 1);
             Assert.Equal(new[] { "MessageBox: Cambio della Lingua" }, phone.Messages);
-            Assert.Equal("2", Stored(phone, "Language"));
+            Assert.Equal("2", phone.Stored("Language"));
 
             Phone.Launch(phone);
 

@@ -12,15 +12,6 @@ namespace Memory4Fun.Tests
 {
     public class StartTests
     {
-        static string Stored(WindowsPhone.Emulator phone, string key)
-        {
-            return phone.Run(() =>
-            {
-                using (var db = new Memory4FunContext(Memory4FunContext.ConnectionString))
-                    return db.Settings.Single(s => s.Key == key).Value;
-            });
-        }
-
         [Fact]
         public void FirstLaunchCopiesTheSeedAndALaterLaunchKeepsTheDatabase()
         {
@@ -34,7 +25,7 @@ namespace Memory4Fun.Tests
 
             Phone.Launch(phone);
 
-            Assert.Equal("Anna", Stored(phone, "PlayerName"));
+            Assert.Equal("Anna", phone.Stored("PlayerName"));
             Assert.Equal("Anna", phone.Run(() => MainViewModel.Instance.ApplicationSettings.PlayerName));
         }
 
@@ -47,7 +38,7 @@ namespace Memory4Fun.Tests
                 new DataService().SaveSettings("Level", "3");
                 new DataService().SaveSettings("Unknown", "x");
             });
-            Assert.Equal("3", Stored(phone, "Level"));
+            Assert.Equal("3", phone.Stored("Level"));
             Assert.Null(phone.Run(() => new DataService().GetSettings("Unknown")));
         }
 
