@@ -80,11 +80,9 @@ namespace System.Windows
             if (type.IsEnum) return Enum.Parse(type, text, true);
             if (type == typeof(Type))
                 return ResolveType((text.Contains(':') ? context.GetNamespaceOfPrefix(text.Split(':')[0]) : context.GetDefaultNamespace()) + text.Split(':').Last());
-            if (type == typeof(double) && text == "Auto") return double.NaN;
             var numbers = text.Split(',').Select(n => double.TryParse(n, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : 0).ToArray();
             if (type == typeof(Thickness))
-                return numbers.Length == 4 ? new Thickness(numbers[0], numbers[1], numbers[2], numbers[3])
-                     : numbers.Length == 2 ? new Thickness(numbers[0], numbers[1], numbers[0], numbers[1]) : new Thickness(numbers[0]);
+                return numbers.Length == 4 ? new Thickness(numbers[0], numbers[1], numbers[2], numbers[3]) : new Thickness(numbers[0]);
             if (type == typeof(GridLength))
                 return text == "Auto" ? new GridLength(1, GridUnitType.Auto)
                      : text.EndsWith("*") ? new GridLength(text == "*" ? 1 : double.Parse(text.TrimEnd('*'), CultureInfo.InvariantCulture), GridUnitType.Star)
