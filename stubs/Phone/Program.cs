@@ -11,7 +11,7 @@ namespace Phone
     {
         public static void Main()
         {
-            var phone = new Emulator();
+            var phone = new Emulator(System.IO.Path.Combine(AppContext.BaseDirectory, "phone"));
             phone.Launch();
             var shownMessages = Show(phone, 0);
             string line;

@@ -23,6 +23,12 @@ namespace WindowsPhone
         BlockingCollection<Action> queue;
         PhoneApplicationFrame frame;
 
+        /// <summary>A new phone, with an empty isolated store of its own.</summary>
+        public Emulator() { }
+
+        /// <summary>A phone whose isolated store is kept in the given folder, from one run to the next.</summary>
+        public Emulator(string storeDirectory) { state.StoreDirectory = storeDirectory; }
+
         /// <summary>False before Launch and once the app has left.</summary>
         public bool IsRunning { get; private set; }
 
@@ -119,6 +125,7 @@ namespace WindowsPhone
         {
             var text = e is TextBlock t ? t.Text : e is TextBox b ? b.Text : e is Rectangle r ? r.Fill : (e as ContentControl)?.Content as string;
             var line = string.IsNullOrEmpty(text) ? "" : $" \"{text}\"";
+            if (e is Panel p && !string.IsNullOrEmpty(p.Background)) line += " background: " + p.Background;
             if (e is CheckBox c) line += c.IsChecked == true ? " [x]" : " [ ]";
             if (e.GetType().GetProperty("IsOpen")?.GetValue(e) is bool open) line += open ? " (open)" : " (closed)";
             if (e is ListBox list && list.SelectedIndex >= 0)

@@ -20,7 +20,7 @@ namespace System.Windows
 
         internal static PhoneState Current { get => current ??= new PhoneState(); set => current = value; }
 
-        internal readonly string StoreDirectory = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
+        internal string StoreDirectory = Path.Combine(Path.GetTempPath(), "phone-" + Guid.NewGuid().ToString("N"));
         internal readonly List<DispatcherTimer> Timers = new List<DispatcherTimer>();
         internal readonly List<string> Messages = new List<string>();
         internal TimeSpan Now;
