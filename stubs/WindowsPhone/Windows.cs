@@ -253,5 +253,6 @@ namespace System.Windows.Data
         public BindingMode Mode { get; set; }
         public object Source { get; set; }
         public IValueConverter Converter { get; set; }
+        public object ConverterParameter { get; set; }
     }
 }

@@ -227,6 +227,7 @@ namespace System.Windows
                         case "Mode": binding.Mode = (BindingMode)Enum.Parse(typeof(BindingMode), value); break;
                         case "Source": binding.Source = Extension(value, xml); break;
                         case "Converter": binding.Converter = (IValueConverter)Extension(value, xml); break;
+                        case "ConverterParameter": binding.ConverterParameter = value; break;
                         default: throw new InvalidOperationException("Unknown binding part " + arg);
                     }
                 }
@@ -304,7 +305,7 @@ namespace System.Windows
                 lastProperty = Xaml.FindProperty(value.GetType(), part);
                 value = lastProperty.GetValue(value);
             }
-            if (binding.Converter != null) value = binding.Converter.Convert(value, property.PropertyType, null, CultureInfo.CurrentCulture);
+            if (binding.Converter != null) value = binding.Converter.Convert(value, property.PropertyType, binding.ConverterParameter, CultureInfo.CurrentCulture);
             updating = true;
             try { property.SetValue(target, Xaml.Coerce(value, property.PropertyType)); }
             finally { updating = false; }
@@ -314,7 +315,7 @@ namespace System.Windows
         {
             if (updating || name != property.Name || binding.Mode != BindingMode.TwoWay || lastProperty == null) return;
             var value = property.GetValue(target);
-            if (binding.Converter != null) value = binding.Converter.ConvertBack(value, lastProperty.PropertyType, null, CultureInfo.CurrentCulture);
+            if (binding.Converter != null) value = binding.Converter.ConvertBack(value, lastProperty.PropertyType, binding.ConverterParameter, CultureInfo.CurrentCulture);
             lastProperty.SetValue(lastSource, Xaml.Coerce(value, lastProperty.PropertyType));
         }
     }

@@ -99,7 +99,8 @@ namespace Memory4Fun.Tests
             Assert.True(game.Goodjob);
             Assert.Equal(6 * 100 + 96 * 10 - 7 * 2, game.TotalScore);
             Assert.True(phone.Find<RadModalWindow>().IsOpen);
-            Assert.Contains("1546", phone.Texts());
+            Assert.Equal(new[] { "Complimenti!", "Punti bonus per coppie indovinate", "600", "Punti bonus per tempo rimanente alla fine del quiz", "960",
+                "Penalita per ogni tentativo errato", "14", "Punteggio", "1546" }, phone.Texts().SkipLast(2).TakeLast(9));
 
             phone.Tap(phone.Elements.OfType<Button>().Single(b => (string)b.Content == "Menù Principiale"));
 
@@ -123,6 +124,9 @@ namespace Memory4Fun.Tests
             Assert.True(game.GameIsFinished);
             Assert.False(game.Goodjob);
             Assert.Equal(100 - 2, game.TotalScore);
+            Assert.Equal(new[] { "Tempo scaduto.", "Punti bonus per coppie indovinate", "100", "Punti bonus per tempo rimanente alla fine del quiz", "0",
+                "Penalita per ogni tentativo errato", "2", "Punteggio", "98" }, phone.Texts().SkipLast(2).TakeLast(9));
+            Assert.DoesNotContain("Complimenti!", phone.Texts());
 
             phone.Back();
 
