@@ -203,8 +203,8 @@ namespace Memory4Fun.Pages {
 		}
 
 		private void card_ManipulationCompleted(object sender, ManipulationCompletedEventArgs e) {
-			//tengo un controllo se la card è aperta già e mi giro non faccio nulla
-			if (_timerCloseCard.IsEnabled) return;
+			//tengo un controllo se la card è aperta già e mi giro, o se la partita è finita, non faccio nulla
+			if (_timerCloseCard.IsEnabled || ViewModel.GameIsFinished) return;
 
 			var cardControl = sender as CardControl;
 			CardVM carta = (cardControl.DataContext as CardVM);

@@ -52,9 +52,7 @@ namespace Memory4Fun.Utility
             ci.Add(new Memory4Fun.Model.ColorInfo() { ColorName = "Olive", ColorCode = 0xFF808000 });
             ci.Add(new Memory4Fun.Model.ColorInfo() { ColorName = "Orange", ColorCode = 0xFFFFA500 });
             ci.Add(new Memory4Fun.Model.ColorInfo() { ColorName = "Orchid", ColorCode = 0xFFDA70D6 });
-            // Code names can differ from the usual named colour: this entry is 0xFFAFEEEE, not
-            // 0xFFFFFFFF.
-            ci.Add(new Memory4Fun.Model.ColorInfo() { ColorName = "White", ColorCode = 0xFFAFEEEE });
+            ci.Add(new Memory4Fun.Model.ColorInfo() { ColorName = "White", ColorCode = 0xFFFFFFFF });
             ci.Add(new Memory4Fun.Model.ColorInfo() { ColorName = "Pink", ColorCode = 0xFFFFC0CB });
             ci.Add(new Memory4Fun.Model.ColorInfo() { ColorName = "Purple", ColorCode = 0xFF800080 });
             ci.Add(new Memory4Fun.Model.ColorInfo() { ColorName = "Red", ColorCode = 0xFFFF0000 });

@@ -121,6 +121,7 @@ namespace Memory4Fun.Tests
             var game = phone.Game();
             Assert.False(game.GameIsFinished);
             phone.Wait(0.5);
+            pairs.Skip(1).ToList().ForEach(phone.Play);
             Assert.True(game.GameIsFinished);
             Assert.False(game.Goodjob);
             Assert.Equal(100 - 2, game.TotalScore);
