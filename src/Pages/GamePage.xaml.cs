@@ -57,7 +57,7 @@ namespace Memory4Fun.Pages {
 		protected override void OnNavigatedTo(NavigationEventArgs e) {
 			// On a back navigation to this page the user is sent to MainPage instead of resuming
 			// the old game.
-			if (e.NavigationMode == NavigationMode.Back) NavigationService.Navigate(new System.Uri("/Memory4Fun;component/pages/MainPage.xaml", System.UriKind.Relative));
+			if (e.NavigationMode == NavigationMode.Back) NavigationService.Navigate(new Uri("/Memory4Fun;component/pages/MainPage.xaml", UriKind.Relative));
 		}
 
 		/// <summary>
@@ -149,11 +149,9 @@ namespace Memory4Fun.Pages {
 
 			// Cells are fixed at 76 px. The space left over is split so the grid is centred.
 			// Example: width 480 with 4 columns gives (480-304)/2 = 88 px on each side.
-			var listCellMargineHeight = (LayoutRoot.ActualHeight - topRow.ActualHeight - bottomRow.ActualHeight) - ViewModel.MainViewModel.ApplicationSettings.Level.Rows.Value * 76;
-			double cellMargineHeight = (listCellMargineHeight) / 2;
+			double cellMargineHeight = (LayoutRoot.ActualHeight - topRow.ActualHeight - bottomRow.ActualHeight - ViewModel.MainViewModel.ApplicationSettings.Level.Rows.Value * 76) / 2;
 
-			var listCellMargineWidth = LayoutRoot.ActualWidth - ViewModel.MainViewModel.ApplicationSettings.Level.Columns.Value * 76;
-			double cellMargineWidth = (listCellMargineWidth) / 2 ;
+			double cellMargineWidth = (LayoutRoot.ActualWidth - ViewModel.MainViewModel.ApplicationSettings.Level.Columns.Value * 76) / 2;
 
 			ContentGrid.Margin = new Thickness(cellMargineWidth, cellMargineHeight, cellMargineWidth, 0);
 
@@ -189,8 +187,8 @@ namespace Memory4Fun.Pages {
 
 			// Cards are picked at random so the pairs are scattered across the grid. Each card is
 			// marked IsUsed so it is placed only once.
-			for (int r = 0, c = 1; r < ViewModel.MainViewModel.ApplicationSettings.Level.Rows; r++)
-				for (int i = 0; i < ViewModel.MainViewModel.ApplicationSettings.Level.Columns; i++, c++) {
+			for (int r = 0; r < ViewModel.MainViewModel.ApplicationSettings.Level.Rows; r++)
+				for (int i = 0; i < ViewModel.MainViewModel.ApplicationSettings.Level.Columns; i++) {
 					var control = GetRandomCard();
 					control.ManipulationCompleted += card_ManipulationCompleted;
 
@@ -207,7 +205,7 @@ namespace Memory4Fun.Pages {
 			if (_timerCloseCard.IsEnabled || ViewModel.GameIsFinished) return;
 
 			var cardControl = sender as CardControl;
-			CardVM carta = (cardControl.DataContext as CardVM);
+			CardVM carta = cardControl.DataContext as CardVM;
 			if (carta.IsOpen) return;
 
 			carta.IsOpen = !carta.IsOpen;

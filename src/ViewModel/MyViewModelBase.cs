@@ -82,8 +82,7 @@ namespace Memory4Fun.ViewModel {
 		public MainViewModel MainViewModel {
 			get {
 				if (ViewModelBase.IsInDesignModeStatic) {
-					MainViewModel mainViewModelVM = new MainViewModel();
-					return mainViewModelVM;
+					return new MainViewModel();
 				} else {
 
 					return Memory4Fun.ViewModel.MainViewModel.Instance;
