@@ -40,7 +40,7 @@ namespace Memory4Fun.Database
                 // instead of the seeded file.
                 if (name != null)
                 {
-                    using (var stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(name))
+                    using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(name))
                     {
                         if (stream != null)
                         {
